@@ -1,0 +1,40 @@
+using System.Configuration;
+
+namespace OE_DBUtility
+{
+    public class WebConnection
+    {
+        /// <summary>
+        /// 获取连接字符串
+        /// </summary>
+        public static string ConnectionString
+        {
+            get
+            {
+                string connonString = ConfigurationManager.AppSettings["OE_ConnectionString"];
+                string encry = ConfigurationManager.AppSettings["OE_ConStringEncrypt"];
+                if (encry == "true")
+                {
+                    string encryptPassword = ConfigurationManager.AppSettings["OE_Password"];
+                    connonString = string.Format(connonString, OE_Common.EncryptString.Decrypt(encryptPassword));
+                }
+                return connonString;
+            }
+        }
+
+        /// <summary>
+        /// 根据名称获取连接字符串
+        /// </summary>
+        public static string GetConnectionString(string configName)
+        {
+            string conninString = ConfigurationManager.AppSettings[configName];
+            string encry = ConfigurationManager.AppSettings["OE_ConStringEncrypt"];
+            if (encry == "true")
+            {
+                string encryptPassword = ConfigurationManager.AppSettings["OE_Password"];
+                conninString = string.Format(conninString, OE_Common.EncryptString.Decrypt(encryptPassword));
+            }
+            return conninString;
+        }
+    }
+}
