@@ -82,7 +82,7 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_dataview : Syste
             query.AddParam(
                 SOLLAZO_QB_Type_DAL.t_bidParam(),
                 new Guid(Request["t_bid"].ToString().Trim()),
-                OperType.EQ);
+                OperType.Equal);
         if (Request["t_name"] != null && Request["t_name"].ToString().Trim() != string.Empty)
             query.AddParam(SOLLAZO_QB_Type_DAL.t_nameParam(), Request["t_name"].ToString().Trim(), OperType.Like);
         // Convert.ToInt32 throws on non-numeric or out-of-range input.
@@ -90,9 +90,9 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_dataview : Syste
             query.AddParam(
                 SOLLAZO_QB_Type_DAL.t_indexParam(),
                 Convert.ToInt32(Request["t_index"].ToString().Trim()),
-                OperType.EQ);
+                OperType.Equal);
         // Unlike the name filter, the note must match exactly.
         if (Request["t_note"] != null && Request["t_note"].ToString().Trim() != string.Empty)
-            query.AddParam(SOLLAZO_QB_Type_DAL.t_noteParam(), Request["t_note"].ToString().Trim(), OperType.EQ);
+            query.AddParam(SOLLAZO_QB_Type_DAL.t_noteParam(), Request["t_note"].ToString().Trim(), OperType.Equal);
     }
 }

@@ -135,7 +135,7 @@ public partial class OE_manager_SOLLAZO_TestUser_SOLLAZO_TestUser_DataView : Sys
 
         if (Request["tu_id"] != null && Request["tu_id"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_idParam(), new Guid(Request["tu_id"].ToString().Trim()), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_idParam(), new Guid(Request["tu_id"].ToString().Trim()), OperType.Equal);
         }
 
         if (Request["tu_name"] != null && Request["tu_name"].ToString().Trim() != string.Empty)
@@ -145,27 +145,27 @@ public partial class OE_manager_SOLLAZO_TestUser_SOLLAZO_TestUser_DataView : Sys
 
         if (Request["tu_index"] != null && Request["tu_index"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_indexParam(), Convert.ToInt32(Request["tu_index"].ToString().Trim()), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_indexParam(), Convert.ToInt32(Request["tu_index"].ToString().Trim()), OperType.Equal);
         }
 
         if (Request["tu_pass"] != null && Request["tu_pass"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_passParam(), Request["tu_pass"].ToString().Trim(), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_passParam(), Request["tu_pass"].ToString().Trim(), OperType.Equal);
         }
 
         if (Request["tu_user"] != null && Request["tu_user"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_userParam(), Request["tu_user"].ToString().Trim(), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_userParam(), Request["tu_user"].ToString().Trim(), OperType.Equal);
         }
 
         if (Request["tu_cdate"] != null && Request["tu_cdate"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_cdateParam(), DateTime.Parse(Request["tu_cdate"].ToString().Trim()), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_cdateParam(), DateTime.Parse(Request["tu_cdate"].ToString().Trim()), OperType.Equal);
         }
 
         if (Request["tu_udate"] != null && Request["tu_udate"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(SOLLAZO_TestUser_DAL.tu_udateParam(), DateTime.Parse(Request["tu_udate"].ToString().Trim()), OperType.Eq);
+            query.AddParam(SOLLAZO_TestUser_DAL.tu_udateParam(), DateTime.Parse(Request["tu_udate"].ToString().Trim()), OperType.Equal);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Data.SqlClient;
-using Common;
 using OE_DBUtility;
 using OE_Model;
 namespace OE_DAL

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Text;
 using OE_DBUtility;
 using OE_Model;
-using DotNet.Utilities;
 
 namespace OE_DAL
 {

@@ -1,0 +1,6 @@
+#!/bin/bash
+# Builds the program and runs all tests under Mono.
+set -e
+cd "$(dirname "$0")/.."
+dotnet build tests/Tests.csproj -nologo -v q
+mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/OE.Tests.dll -parallel none "$@"
