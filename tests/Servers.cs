@@ -4,21 +4,21 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// Starts the SQL Server stand-in on a fresh database file for the tests of the "servers"
-/// collection, on the port that the tests' configuration names.
+/// Starts the program with the README's start command on a fresh database file for the tests of
+/// the "servers" collection: the SQL Server stand-in on the port the configuration names, and the
+/// site at Url.
 /// </summary>
 public class Servers : IDisposable
 {
-    public const int DatabasePort = 14331;
+    public const string Url = "http://127.0.0.1:8091/";
     public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
     public readonly string WorkDir = Path.Combine(Path.GetTempPath(), "oe-tests-" + Guid.NewGuid().ToString("N"));
-    private readonly Process database;
+    private readonly Process program;
 
     public Servers()
     {
         Directory.CreateDirectory(WorkDir);
-        database = Start("dotnet", string.Format("stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port {0} --db {1} --password sqlpass --init db",
-            DatabasePort, Path.Combine(WorkDir, "oe.db")), "listening");
+        program = Start("bash", "start.sh --port 8091 --db " + Path.Combine(WorkDir, "oe.db"), "Open http");
     }
 
     public static Process Start(string file, string arguments, string readyLine)
@@ -42,10 +42,10 @@ public class Servers : IDisposable
         return process;
     }
 
-    public virtual void Dispose()
+    public void Dispose()
     {
-        database.Kill();
-        database.WaitForExit();
+        Process.Start("kill", "-TERM " + program.Id).WaitForExit();
+        program.WaitForExit();
         Directory.Delete(WorkDir, true);
     }
 }

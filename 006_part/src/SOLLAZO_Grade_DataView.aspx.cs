@@ -53,7 +53,7 @@ public partial class OE_manager_SOLLAZO_Grade_SOLLAZO_Grade_DataView : System.We
             query.AddOrder(MyTable.g_index);
             BuildQuery(query);
 
-            DataTable dt = bll.PageingQuery(page, rows, query, ref totalCount);
+            DataTable dt = bll.PageingQuery(page, rows, query, out totalCount);
 
             // Total is the full filtered count, not the row count of this page, so the grid can
             // size its pager.

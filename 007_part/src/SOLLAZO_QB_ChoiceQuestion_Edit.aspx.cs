@@ -91,7 +91,7 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         int _result = this.Save();
         // On success the script closes this popup and reloads the window that opened it.
         if (_result == 1)
-            MessageBox.ResponseScript(this, "window.close();window.opener.reload();");
+            MessageBox.ResponseScript(this, "window.close();window.opener.location.reload();");
         else if (_result == 2)
         {
             // The chapter, book, term and grade fields are plain instance fields, so they start

@@ -1,12 +1,10 @@
 using System;
 using System.Web;
-using System.Web.Helpers;
 using System.Web.SessionState;
 using System.Web.Security;
 using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using System.Web.DynamicData;
 using System.Web.Caching;
 using System.Web.Routing;
 

@@ -49,7 +49,7 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_dataview : Syste
             query.AddOrder(SOLLAZO_QB_Type_DAL.t_id);
             BuildQuery(query);
             // total comes back by ref as the count over all pages, not just this one.
-            DataTable dt = t_bll.PageingQuery(page, pagerow, query, ref total);
+            DataTable dt = t_bll.PageingQuery(page, pagerow, query, out total);
             jsonobj.Accumulate("total", total);
             JsonArray jsonarr = new JsonArray();
             // Rows are walked from last to first, so the JSON lists them in the reverse of the

@@ -78,7 +78,7 @@ public class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Edit : System.Web.UI.Pag
     {
      // Closing and refreshing the opener happens only after a successful update; on failure the
      // popup stays open.
-     MessageBox.ResponseScript(this, "window.close();window.opener.reload();");
+     MessageBox.ResponseScript(this, "window.close();window.opener.location.reload();");
     }
     else
     {

@@ -79,7 +79,7 @@ public partial class OE_manager_SOLLAZO_TestUser_SOLLAZO_TestUser_DataView : Sys
 
             
 
-            DataTable dtMisInfo = sollazo_TestUser_BLL.PageingQuery(pageIndex, pageSize, query, ref recordCount);
+            DataTable dtMisInfo = sollazo_TestUser_BLL.PageingQuery(pageIndex, pageSize, query, out recordCount);
 
 
 

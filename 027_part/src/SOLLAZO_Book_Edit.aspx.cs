@@ -106,7 +106,7 @@ public class OE_manager_SOLLAZO_Book_SOLLAZO_Book_Edit : System.Web.UI.Page {
 
         if (result) {
             // Closes this popup and reloads the window that opened it.
-            OE_Common.MessageBox.ResponseScript(this, "window.close();window.opener.reload();");
+            OE_Common.MessageBox.ResponseScript(this, "window.close();window.opener.location.reload();");
         } else {
             OE_Common.MessageBox.Show(this, "错误！保存失败");
         }
