@@ -14,6 +14,15 @@ public class Session
     private static readonly DateTime SqlEpoch = new(1900, 1, 1);
     private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
+    /// <summary>
+    /// The session whose transaction holds SQLite's write lock. SQL Server locks rows, so there a
+    /// connection outside that transaction may still write other rows; here such a write runs
+    /// inside the open transaction instead of waiting for it.
+    /// </summary>
+    private static Session writer;
+    private static readonly object writerLock = new();
+
+    private readonly object gate = new();
     private readonly TcpClient client;
     private readonly NetworkStream stream;
     private readonly string connectionString;
@@ -87,8 +96,33 @@ public class Session
 
     private void Rollback()
     {
-        transaction?.Rollback();
-        transaction = null;
+        lock (gate)
+        {
+            transaction?.Rollback();
+            transaction = null;
+        }
+        Release();
+    }
+
+    private void Release()
+    {
+        lock (writerLock)
+        {
+            if (writer == this)
+                writer = null;
+        }
+    }
+
+    /// <summary>
+    /// The session a statement runs in: this one, or the one holding the write lock when this one
+    /// has no transaction and the statement writes.
+    /// </summary>
+    private Session Target(string statement)
+    {
+        if (transaction != null || !System.Text.RegularExpressions.Regex.IsMatch(statement, @"^\s*(insert|update|delete)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+            return this;
+        lock (writerLock)
+            return writer ?? this;
     }
 
     // ---------------------------------------------------------------- packets
@@ -275,20 +309,24 @@ public class Session
         bool failed = false;
         foreach (string statement in SqlText.Split(sql))
         {
+            Session target = Target(statement);
             try
             {
-                using SqliteCommand command = new(SqlText.Translate(statement), db, transaction);
-                foreach (SqliteParameter p in parameters)
-                    command.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
-                using SqliteDataReader reader = command.ExecuteReader();
-                if (reader.FieldCount > 0)
+                lock (target.gate)
                 {
-                    long rows = WriteResult(reader, output);
-                    output.Done(doneToken, 0x11, 0xC1, rows);
-                }
-                else
-                {
-                    output.Done(doneToken, 0x11, 0xC5, reader.RecordsAffected);
+                    using SqliteCommand command = new(SqlText.Translate(statement), target.db, target.transaction);
+                    foreach (SqliteParameter p in parameters)
+                        command.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
+                    using SqliteDataReader reader = command.ExecuteReader();
+                    if (reader.FieldCount > 0)
+                    {
+                        long rows = WriteResult(reader, output);
+                        output.Done(doneToken, 0x11, 0xC1, rows);
+                    }
+                    else
+                    {
+                        output.Done(doneToken, 0x11, 0xC5, reader.RecordsAffected);
+                    }
                 }
             }
             catch (Exception e) when (e is SqliteException || e is FormatException || e is InvalidOperationException)
@@ -319,13 +357,20 @@ public class Session
         {
             case 5:
                 Rollback();
-                transaction = db.BeginTransaction(IsolationLevel.Serializable);
+                lock (gate)
+                    transaction = db.BeginTransaction(IsolationLevel.Serializable);
+                lock (writerLock)
+                    writer = this;
                 descriptor = BitConverter.GetBytes(++transactionId);
                 output.EnvChange(8, descriptor, Array.Empty<byte>());
                 break;
             case 7:
-                transaction?.Commit();
-                transaction = null;
+                lock (gate)
+                {
+                    transaction?.Commit();
+                    transaction = null;
+                }
+                Release();
                 output.EnvChange(9, Array.Empty<byte>(), descriptor);
                 break;
             case 8:
