@@ -33,9 +33,9 @@ public class Browser
         Dictionary<string, string> form = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
             form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        form[button] = "x";
         foreach (KeyValuePair<string, string> f in fields)
             form[f.Key] = f.Value;
-        form[button] = "x";
         return Post(path, form);
     }
 
