@@ -1,17 +1,19 @@
 #!/bin/bash
 # Builds and starts the whole program: the SQL Server stand-in, fastcgi-mono-server4 and nginx,
 # all on 127.0.0.1. Ctrl+C (or SIGTERM) stops all three.
-#   bash start.sh [--port 8080] [--db oe.db]
+#   bash start.sh [--port 8080] [--db oe.db] [--demo]
 set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 PORT=8080
 DB=oe.db
+DEMO=()
 while [ $# -gt 0 ]; do
     case "$1" in
         --port) PORT=$2; shift 2 ;;
         --db) DB=$2; shift 2 ;;
-        *) echo "usage: bash start.sh [--port N] [--db FILE]" >&2; exit 2 ;;
+        --demo) DEMO=(--demo db/demo.sql); shift ;;
+        *) echo "usage: bash start.sh [--port N] [--db FILE] [--demo]" >&2; exit 2 ;;
     esac
 done
 DB_PORT=14330
@@ -30,7 +32,7 @@ stop() {
 trap stop EXIT
 trap 'exit 0' INT TERM
 
-dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port $DB_PORT --db "$DB" --password sqlpass --init db > "$RUN/sqlserver.log" 2>&1 &
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port $DB_PORT --db "$DB" --password sqlpass --init db "${DEMO[@]}" > "$RUN/sqlserver.log" 2>&1 &
 pids+=($!)
 fastcgi-mono-server4 --socket=tcp:127.0.0.1:$FCGI_PORT --applications=/:"$ROOT/site" > "$RUN/fastcgi.log" 2>&1 &
 pids+=($!)

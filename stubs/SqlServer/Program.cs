@@ -4,9 +4,10 @@
 // file), and answers with result columns typed as SQL Server types. It rewrites only the T-SQL
 // that the project uses and SQLite lacks: TOP n, NEWID() and IDENTITY columns.
 //
-//   dotnet run --project stubs/SqlServer -- --port 14330 --db FILE --password PW [--init DIR]
+//   dotnet run --project stubs/SqlServer -- --port 14330 --db FILE --password PW [--init DIR] [--demo FILE]
 //
-// A new database file gets DIR/schema.sql and DIR/seed.sql (DIR is ./db unless given).
+// A new database file gets DIR/schema.sql and DIR/seed.sql (DIR is ./db unless given), then the
+// demo FILE when given.
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.Data.Sqlite;
@@ -22,7 +23,7 @@ public static class Program
             options[args[i].TrimStart('-')] = args[i + 1];
         if (!options.ContainsKey("port") || !options.ContainsKey("db") || !options.ContainsKey("password"))
         {
-            Console.Error.WriteLine("usage: --port PORT --db FILE --password PW [--init DIR]");
+            Console.Error.WriteLine("usage: --port PORT --db FILE --password PW [--init DIR] [--demo FILE]");
             return 2;
         }
         string connectionString = new SqliteConnectionStringBuilder { DataSource = Path.GetFullPath(options["db"]) }.ToString();
@@ -33,9 +34,12 @@ public static class Program
             if (isNew)
             {
                 string dir = options.GetValueOrDefault("init", "db");
-                foreach (string file in new[] { "schema.sql", "seed.sql" })
+                List<string> files = new() { Path.Combine(dir, "schema.sql"), Path.Combine(dir, "seed.sql") };
+                if (options.ContainsKey("demo"))
+                    files.Add(options["demo"]);
+                foreach (string file in files)
                 {
-                    foreach (string statement in SqlText.Split(File.ReadAllText(Path.Combine(dir, file))))
+                    foreach (string statement in SqlText.Split(File.ReadAllText(file)))
                         new SqliteCommand(SqlText.Translate(statement), db).ExecuteNonQuery();
                 }
             }
