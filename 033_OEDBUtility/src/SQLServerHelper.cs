@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -5,66 +6,59 @@ namespace OE_DBUtility
 {
     public static class SQLServerHelper
     {
-        private static void Prepare(SqlCommand cmd, SqlParameter[] parameters)
+        /// <summary>
+        /// Runs the command with the parameters that are not null, then detaches them, because the
+        /// same parameter objects are handed to several commands.
+        /// </summary>
+        private static T Run<T>(SqlCommand cmd, CommandType type, SqlParameter[] parameters, Func<SqlCommand, T> run)
         {
-            if (parameters == null)
-                return;
-            foreach (SqlParameter p in parameters)
+            cmd.CommandType = type;
+            if (parameters != null)
             {
-                if (p != null)
-                    cmd.Parameters.Add(p);
+                foreach (SqlParameter p in parameters)
+                {
+                    if (p != null)
+                        cmd.Parameters.Add(p);
+                }
+            }
+            try { return run(cmd); }
+            finally { cmd.Parameters.Clear(); }
+        }
+
+        private static T Run<T>(string connectionString, CommandType type, string sql, SqlParameter[] parameters, Func<SqlCommand, T> run)
+        {
+            using (SqlConnection conn = new SqlConnection(connectionString))
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                conn.Open();
+                return Run(cmd, type, parameters, run);
             }
         }
 
         public static int ExecuteNonQuery(SqlTransaction tran, CommandType type, string sql, params SqlParameter[] parameters)
         {
             using (SqlCommand cmd = new SqlCommand(sql, tran.Connection, tran))
-            {
-                cmd.CommandType = type;
-                Prepare(cmd, parameters);
-                try { return cmd.ExecuteNonQuery(); }
-                finally { cmd.Parameters.Clear(); }
-            }
+                return Run(cmd, type, parameters, c => c.ExecuteNonQuery());
         }
 
         public static int ExecuteNonQuery(string connectionString, CommandType type, string sql, params SqlParameter[] parameters)
         {
-            using (SqlConnection conn = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(sql, conn))
-            {
-                conn.Open();
-                cmd.CommandType = type;
-                Prepare(cmd, parameters);
-                try { return cmd.ExecuteNonQuery(); }
-                finally { cmd.Parameters.Clear(); }
-            }
+            return Run(connectionString, type, sql, parameters, c => c.ExecuteNonQuery());
         }
 
         public static object ExecuteScalar(string connectionString, CommandType type, string sql, params SqlParameter[] parameters)
         {
-            using (SqlConnection conn = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(sql, conn))
-            {
-                conn.Open();
-                cmd.CommandType = type;
-                Prepare(cmd, parameters);
-                try { return cmd.ExecuteScalar(); }
-                finally { cmd.Parameters.Clear(); }
-            }
+            return Run(connectionString, type, sql, parameters, c => c.ExecuteScalar());
         }
 
         public static System.Data.DataTable DataTable(string connectionString, CommandType type, string sql, params SqlParameter[] parameters)
         {
-            using (SqlConnection conn = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            return Run(connectionString, type, sql, parameters, c =>
             {
-                cmd.CommandType = type;
-                Prepare(cmd, parameters);
                 System.Data.DataTable dt = new System.Data.DataTable();
-                try { new SqlDataAdapter(cmd).Fill(dt); }
-                finally { cmd.Parameters.Clear(); }
+                new SqlDataAdapter(c).Fill(dt);
                 return dt;
-            }
+            });
         }
 
         /// <summary>
