@@ -51,6 +51,7 @@ http {
     scgi_temp_path $RUN/scgi;
     server {
         listen 127.0.0.1:$PORT;
+        charset utf-8;
         root $ROOT/site;
         location / {
             include /etc/nginx/fastcgi_params;
