@@ -111,4 +111,22 @@ public class CandidateTests
         Assert.Contains("你已完成考试无法再次交卷！", browser.Html);
         Assert.Equal(2, new SOLLAZO_ChoiceQuestion_Result_BLL().GetWhereCount(SOLLAZO_ChoiceQuestion_Result_DAL.cqr_tridParam(), candidate, OperType.Equal));
     }
+
+    [Fact]
+    public void RepeatedOrPartialAnswersDoNotRaiseTheScore()
+    {
+        Browser browser = LoggedIn();
+        DataRow[] single = Options(questions[1]);
+        string right = "{\"cq\":\"" + questions[1]["cqc_id"] + "\",\"ol\":[" + string.Join(",", single.Select(o => "{\"o\":\"" + o["oc_id"] + "\",\"a\":" + ((string)o["oc_option"] == "s-right" ? "true" : "false") + "}")) + "]}";
+        // The right answer three times, and the multiple-choice question with only one of its two right options.
+        string m1 = Options(questions[0]).First(o => (string)o["oc_option"] == "m1")["oc_id"].ToString();
+        string result = "[" + right + "," + right + "," + right + ",{\"cq\":\"" + questions[0]["cqc_id"] + "\",\"ol\":[{\"o\":\"" + m1 + "\",\"a\":true}]}]";
+        browser.Click(TestPage + "?id=" + exam, "btnSubmit", new Dictionary<string, string> { { "Result", result } });
+        Assert.Contains("您已成功交卷！", browser.Html);
+        SOLLAZO_TestEmployee_Model scored = new SOLLAZO_TestEmployee_BLL().GetModel(candidate);
+        Assert.Equal(1, scored.tr_correct);
+        Assert.Equal(1, scored.tr_error);
+        Assert.Equal(2m, scored.tr_score);
+        Assert.Equal(5m, scored.tr_sum);
+    }
 }

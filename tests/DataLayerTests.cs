@@ -83,6 +83,22 @@ public class DataLayerTests
     }
 
     [Fact]
+    public void UpdateWithBadAnswerKeepsTheOldOptions()
+    {
+        string bad = "[{\"v\":\"new\",\"a\":\"true\"},{\"v\":\"no\",\"a\":\"maybe\"}]";
+        SOLLAZO_QB_ChoiceQuestion_BLL bank = new SOLLAZO_QB_ChoiceQuestion_BLL();
+        Guid question = AddQuestion(AddChapter(Guid.NewGuid(), "update"), "Q", 2, "[{\"v\":\"old\",\"a\":\"true\"}]");
+        Assert.Throws<FormatException>(() => bank.Update(bank.GetModel(question), Options(bad)));
+        Assert.Equal("old", new SOLLAZO_QB_Option_BLL().GetWhereDataRow(SOLLAZO_QB_Option_DAL.qo_cpidParam(), question, OperType.Equal)["qo_option"]);
+
+        SOLLAZO_ChoiceQuestion_BLL paper = new SOLLAZO_ChoiceQuestion_BLL();
+        SOLLAZO_ChoiceQuestion_Model copy = new SOLLAZO_ChoiceQuestion_Model { cq_id = Guid.NewGuid(), cq_tpid = QuestionBankTests.AddPaper(), cq_type = 2, cq_title = "Q", cq_sort = 1 };
+        Assert.True(paper.Add(copy, Options("[{\"v\":\"old\",\"a\":\"true\"}]")));
+        Assert.Throws<FormatException>(() => paper.Update(copy, Options(bad)));
+        Assert.Equal("old", new SOLLAZO_Option_BLL().GetWhereDataRow(SOLLAZO_Option_DAL.o_cpidParam(), copy.cq_id, OperType.Equal)["o_option"]);
+    }
+
+    [Fact]
     public void ChapterWithQuestionCannotBeDeleted()
     {
         Guid chapter = AddChapter(Guid.NewGuid(), "in use");

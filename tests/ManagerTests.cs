@@ -118,6 +118,13 @@ public class ManagerTests
         string path = "OE/manager/SOLLAZO_Book/SOLLAZO_Book_Edit.aspx?id=" + book;
         admin.Get(path);
         Assert.Contains("selected=\"selected\" value=\"" + team + "\"", admin.Html);
+        // A postback without the administrator's login is sent to the login page.
+        Browser visitor = new Browser { Html = admin.Html };
+        Assert.Contains("SysLogin.aspx", visitor.Click(path, "btnSubmit", new Dictionary<string, string> { { "ddlb_tid", team.ToString() }, { "txtb_name", "renamed" }, { "txtb_sort", "7" } }));
+        admin.Click(path, "btnSubmit", new Dictionary<string, string> { { "ddlb_tid", "" }, { "txtb_name", "renamed" }, { "txtb_sort", "7" } });
+        Assert.Contains("错误！请选择班级！", admin.Html);
+        Assert.Equal(1, new SOLLAZO_Book_BLL().GetModel(book).b_sort);
+        admin.Get(path);
         admin.Click(path, "btnSubmit", new Dictionary<string, string> { { "ddlb_tid", team.ToString() }, { "txtb_name", "renamed" }, { "txtb_sort", "x" } });
         Assert.Contains("错误！排序无效的数值格式！", admin.Html);
         Assert.Equal(1, new SOLLAZO_Book_BLL().GetModel(book).b_sort);
@@ -167,6 +174,8 @@ public class ManagerTests
         Assert.Equal("new note", new SOLLAZO_QB_Type_BLL().GetModel(chapter.t_id).t_note);
 
         string delete = "OE/manager/SOLLAZO_QB_Type/SOLLAZO_QB_Type_Delete.aspx";
+        Assert.Contains("SysLogin.aspx", new Browser().Post(delete, new Dictionary<string, string> { { "deleteKey", chapter.t_id.ToString() } }));
+        Assert.NotNull(new SOLLAZO_QB_Type_BLL().GetModel(chapter.t_id));
         Assert.Equal("{\"state\":1,\"data\":\"已删除该项!\"}", admin.Post(delete, new Dictionary<string, string> { { "deleteKey", chapter.t_id.ToString() } }));
         Assert.Null(new SOLLAZO_QB_Type_BLL().GetModel(chapter.t_id));
     }

@@ -96,6 +96,7 @@ public class QuestionBankTests
 
         admin.Click(path, "btnSubmit", new Dictionary<string, string> { { "chpater", other.ToString() }, { "ddlType", "3" }, { "txtcq_title", "new" }, { "txtcq_sort", "9" }, { "hfoption", "" } });
         Assert.Contains("错误 没有题目的选项！", admin.Html);
+        Assert.Contains("<option value='" + chapter + "' selected='selected' >", admin.Html);
         admin.Get(path);
         admin.Click(path, "btnSubmit", new Dictionary<string, string> { { "chpater", other.ToString() }, { "ddlType", "3" }, { "txtcq_title", "" }, { "txtcq_sort", "9" }, { "hfoption", "[{\"v\":\"a\",\"a\":\"true\"}]" } });
         Assert.Contains("请填写题目内容！", admin.Html);
@@ -138,6 +139,10 @@ public class QuestionBankTests
         Guid paper = AddPaper();
         string path = Folder + "SOLLAZO_GenerationTestPaper.aspx?tpid=" + paper;
         Assert.Contains("<option value=\"" + chapter + "\">", admin.Get(path));
+        // The same form posted without the administrator's login generates nothing.
+        Browser visitor = new Browser { Html = admin.Html };
+        Assert.Contains("SysLogin.aspx", visitor.Click(path, "btnSubmit", new Dictionary<string, string> { { "selectQBType", chapter.ToString() }, { "selectType", "2" }, { "txtNumber", "2" } }));
+        Assert.Empty(PaperQuestions(paper).Rows);
         admin.Click(path, "btnSubmit", new Dictionary<string, string> { { "selectQBType", chapter.ToString() }, { "selectType", "2" }, { "txtNumber", "2" } });
         Assert.Contains("window.opener.location.reload()", admin.Html);
         DataRow[] copies = PaperQuestions(paper).Rows.Cast<DataRow>().ToArray();

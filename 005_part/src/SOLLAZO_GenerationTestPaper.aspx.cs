@@ -15,6 +15,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_GenerationTest
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        // Runs on every request, postbacks included, so only an administrator generates questions.
+        SOLLAZO_User_BLL.AdminNotLoginBack();
         if (!IsPostBack)
         {
             if (Request["tpid"] != null)
@@ -59,6 +61,10 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_GenerationTest
         {
             // Reloads the opener so its list shows the newly generated questions.
             MessageBox.ResponseScript(this, "alert('已完成生成'); window.opener.location.reload();");
+        }
+        else
+        {
+            MessageBox.Show(this, "错误！生成失败");
         }
     }
 }

@@ -60,8 +60,8 @@ public partial class OE_manager_SOLLAZO_Grade_SOLLAZO_Grade_DataView : System.We
             json.Accumulate("total", totalCount);
 
             JsonArray jarray = new JsonArray();
-            // Rows are walked from last to first, so the JSON lists this page in reverse of the
-            // query order.
+            // PageInfo returns the page in reverse of the query order, so walking its rows from
+            // last to first lists them in query order.
             for (int i = dt.Rows.Count - 1; i >= 0; i--)
             {
                 #region DataRow

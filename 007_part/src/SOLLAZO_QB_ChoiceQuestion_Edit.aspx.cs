@@ -99,6 +99,11 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
             this.bindContent();
             MessageBox.Show(this, "错误！保存失败");
         }
+        else
+        {
+            // Save has shown its message already; the lists are refilled as for 2.
+            this.bindContent();
+        }
     }
 
     /// <summary>
@@ -109,8 +114,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         if (hfoption.Value == string.Empty)
         {
             MessageBox.Show(this.Page, "错误 没有题目的选项！");
-            // A return of 3 means the message has already been shown, so the click handler does
-            // nothing more.
+            // A return of 3 means the message has already been shown, so the click handler only
+            // rebinds the page.
             return 3;
         }
         if (txtcq_title.Text == string.Empty)
@@ -127,7 +132,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
          //记录选项
         string _opstion = hfoption.Value;
         int _sort = -1;
-        int.TryParse(this.txtcq_sort.Text.Trim(), out _sort);
+        if (!int.TryParse(this.txtcq_sort.Text.Trim(), out _sort))
+            _sort = -1;
 
         // hfoption is read as a JSON array of objects, each carrying "v" and "a" members; the
         // whole array is passed to Update.

@@ -29,9 +29,9 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
 
             int sort = 1000;
             string strSort = Request["cq_sort"].ToString();
-            // int.TryParse writes 0 to sort when cq_sort is not a number, so the starting value of
-            // 1000 does not survive a failed parse.
-            int.TryParse(strSort,out sort);
+            // int.TryParse writes 0 to sort when cq_sort is not a number, so 1000 is set again.
+            if (!int.TryParse(strSort,out sort))
+                sort = 1000;
 
             JsonObject json = new JsonObject();
             Save(chapter, type, title, sort, option, json);

@@ -52,8 +52,8 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_dataview : Syste
             DataTable dt = t_bll.PageingQuery(page, pagerow, query, out total);
             jsonobj.Accumulate("total", total);
             JsonArray jsonarr = new JsonArray();
-            // Rows are walked from last to first, so the JSON lists them in the reverse of the
-            // query order: highest index first.
+            // PageInfo returns the page in reverse of the query order, so walking its rows from
+            // last to first lists them in query order: lowest index first.
             for (int i = dt.Rows.Count - 1; i >= 0; i--)
             {
                 DataRow dr = dt.Rows[i];

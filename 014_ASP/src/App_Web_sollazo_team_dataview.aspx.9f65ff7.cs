@@ -99,8 +99,8 @@ if (Request["rows"] != null && Request["page"] != null)
         System.Data.DataTable dt = new OE_BLL.SOLLAZO_Team_BLL().PageingQuery(pageIndex, pageSize, query, out totalCount);
         jsonObj.Accumulate("total", totalCount);
         Jayrock.Json.JsonArray dataArr = new Jayrock.Json.JsonArray();
-        // Rows are walked from last to first, so the JSON array lists the page in the reverse of
-        // the query order.
+        // PageInfo returns the page in reverse of the query order, so walking its rows from last
+        // to first lists them in query order.
         for (int i = dt.Rows.Count - 1; i >= 0; i--)
         {
         	System.Data.DataRow dr = dt.Rows[i];

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using System.Web.Security;
@@ -85,20 +86,29 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
             int errornum = 0;
             float sum = 0;
             float correcsum = 0;
+            // Each question of the test is judged once, over all of its own options; an option
+            // that the answer leaves out counts as not chosen.
+            List<string> judged = new List<string>();
             for (int i = 0; i < arr.Count; i++)
             {
                 JsonObject job = arr[i] as JsonObject;
                 JsonArray jarr = job["ol"] as JsonArray;
-                DataRow[] row = null;
-                for (int j = 0; j < jarr.Count; j++)
+                DataRow[] row = ctable.Select(string.Format("oc_cpid='{0}'", job["cq"].ToString().Replace("'", "''")));
+                if (row.Length == 0 || judged.Contains(row[0]["oc_cpid"].ToString()))
+                    continue;
+                judged.Add(row[0]["oc_cpid"].ToString());
+                for (int j = 0; j < row.Length; j++)
                 {
-                    JsonObject jobo = jarr[j] as JsonObject;
-                    string optionid = jobo["o"].ToString();
-                    bool answer = System.Convert.ToBoolean(jobo["a"].ToString().ToLower());
+                    bool answer = false;
+                    for (int k = 0; k < jarr.Count; k++)
+                    {
+                        JsonObject jobo = jarr[k] as JsonObject;
+                        string optionid = jobo["o"].ToString();
+                        if (string.Equals(optionid, row[j]["oc_id"].ToString(), StringComparison.OrdinalIgnoreCase))
+                            answer = System.Convert.ToBoolean(jobo["a"].ToString().ToLower());
+                    }
 
-                    row = ctable.Select(string.Format("oc_id='{0}'", optionid.Replace("'", "''")));
-
-                    bool corans = System.Convert.ToBoolean(row[0]["oc_answer"].ToString());
+                    bool corans = System.Convert.ToBoolean(row[j]["oc_answer"].ToString());
 
                     if (corans != answer)
                     {
@@ -118,6 +128,15 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
 
                 sum += float.Parse(row[0]["cqc_value"].ToString());
                 isRight = true;
+            }
+            // A question of the test that the answer leaves out counts as wrong.
+            foreach (DataRow orow in ctable.Rows)
+            {
+                if (judged.Contains(orow["oc_cpid"].ToString()))
+                    continue;
+                judged.Add(orow["oc_cpid"].ToString());
+                errornum++;
+                sum += float.Parse(orow["cqc_value"].ToString());
             }
 
             testEmp_Model = testEmp_Bll.GetModel(empID);

@@ -42,9 +42,8 @@ public partial class OE_web_Test : System.Web.UI.Page
                 term = tm.tm_name;
                 SOLLAZO_Grade_Model gm = new SOLLAZO_Grade_BLL().GetModel(tm.tm_gid);
                 grade = gm.g_name;
-                // Only the student name comes from the request, so only it is HTML-encoded; the
-                // outer Format has no placeholders left and returns the text unchanged.
-                this.litTitle.Text = string.Format(string.Format("{3}&nbsp;{0}{1}{2}知识点测评",gm.g_name,tm.tm_name,bm.b_name,HttpUtility.HtmlEncode(studentName)));
+                // Only the student name comes from the request, so only it is HTML-encoded.
+                this.litTitle.Text = string.Format("{3}&nbsp;{0}{1}{2}知识点测评",gm.g_name,tm.tm_name,bm.b_name,HttpUtility.HtmlEncode(studentName));
                 rptChapter.DataSource = dt;
                 rptChapter.DataBind();
             }

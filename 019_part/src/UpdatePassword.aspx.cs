@@ -24,7 +24,12 @@ public partial class _manager_index_UpdatePassword : System.Web.UI.Page
         {
             SOLLAZO_User_Model user_Model = user_bll.Login(oldName.ToString(), oldPassword.ToString());
             JsonObject result_json = new JsonObject();
-            if (user_Model != null)
+            if (newPassword.ToString() != newPasswordTow.ToString())
+            {
+                result_json.Accumulate("state", -1);
+                result_json.Accumulate("msg", "两次输入的新密码不一致！");
+            }
+            else if (user_Model != null)
             {
                 user_Model.u_user = newName != null ? newName.ToString() : user_Model.u_user;
                 user_Model.u_pass = EncryptString.Encrypt(newPassword.ToString(), EncryptString.passKey); 

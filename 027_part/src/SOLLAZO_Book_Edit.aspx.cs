@@ -26,9 +26,9 @@ public class OE_manager_SOLLAZO_Book_SOLLAZO_Book_Edit : System.Web.UI.Page {
     protected HtmlForm form1;
 
     protected void Page_Load(object sender, EventArgs e) {
+        // The admin login check runs on every request, postbacks included.
+        OE_BLL.SOLLAZO_User_BLL.AdminNotLoginBack();
         if (!IsPostBack) {
-            // The admin login check runs only on the first request; postbacks skip it.
-            OE_BLL.SOLLAZO_User_BLL.AdminNotLoginBack();
             if (Request["id"] != null) {
 
                 MyFrom from = new MyFrom(OE_DAL.SOLLAZO_Team_DAL.TableName);
@@ -89,6 +89,10 @@ public class OE_manager_SOLLAZO_Book_SOLLAZO_Book_Edit : System.Web.UI.Page {
         }
 
         string tid = ddlb_tid.Text;
+        if (tid == string.Empty) {
+            OE_Common.MessageBox.Show(this.Page, "错误！请选择班级！");
+            return;
+        }
         string name = OE_Common.PageValidate.InputText(txtb_name.Text, 50);
         // Parsing cannot fail here, because TryParse above already accepted the same text.
         int tsort = int.Parse(txtb_sort.Text);

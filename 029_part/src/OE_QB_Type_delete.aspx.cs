@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -18,6 +19,7 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Delete : System.
     /// <param name="e">传参对象</param>
     protected void Page_Load(object sender, EventArgs e)
     {
+        SOLLAZO_User_BLL.AdminNotLoginBack();
         if (Request["deleteKey"] != null)// 删除一项
         {
             SOLLAZO_QB_Type_BLL bll = new SOLLAZO_QB_Type_BLL();
@@ -36,10 +38,11 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Delete : System.
                     jsonInfo.Accumulate("data", "删除操作失败！");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 jsonInfo.Accumulate("state", -1);
-                jsonInfo.Accumulate("data", " 当前章节中存在关联的题目 无法删除！");
+                // Only a foreign key conflict (error 547) means that questions still use the chapter.
+                jsonInfo.Accumulate("data", ex is SqlException && ((SqlException)ex).Number == 547 ? " 当前章节中存在关联的题目 无法删除！" : "删除操作失败！");
             }
             Response.Write(jsonInfo.ToString());
             Response.End();
@@ -71,10 +74,10 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Delete : System.
                     jsonInfo.Accumulate("state", 1);
                     jsonInfo.Accumulate("data", count);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     jsonInfo.Accumulate("state", -1);
-                    jsonInfo.Accumulate("data", "当前章节中存在关联的题目 无法删除！");
+                    jsonInfo.Accumulate("data", ex is SqlException && ((SqlException)ex).Number == 547 ? "当前章节中存在关联的题目 无法删除！" : "删除操作失败！");
                 }
             }
             Response.Write(jsonInfo.ToString());

@@ -141,7 +141,7 @@ namespace OE_BLL
                     // The old options are removed by question id before the new ones are added.
                     // Without this step, every update would pile a new set of options on top of
                     // the old ones.
-                    oBLL.DeleteAllOption(cqModel.cq_id);
+                    oBLL.DeleteAllOption(cqModel.cq_id, tran);
                     // An empty array leaves the updated question with no options.
                     for (int i = 0; i < array.Count; i++)
                     {

@@ -286,9 +286,9 @@ namespace OE_BLL
         /// 删除和选择题有关的选项
         /// </summary>
         /// <param name="guid"></param>
-        public void DeleteAllOption(Guid guid)
+        public void DeleteAllOption(Guid guid, SqlTransaction tran)
         {
-            service.DeleteAllOption(guid);
+            service.DeleteAllOption(guid, tran);
         }
 
         #endregion

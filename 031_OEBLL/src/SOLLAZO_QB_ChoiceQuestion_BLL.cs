@@ -106,7 +106,7 @@ namespace OE_BLL
                     SOLLAZO_QB_Option_BLL option_bll = new SOLLAZO_QB_Option_BLL();
                     // Existing options are cleared before the new set is inserted, so after a
                     // commit the question holds exactly the posted options.
-                    option_bll.DeleteAllOption(cqModel.cq_id);
+                    option_bll.DeleteAllOption(cqModel.cq_id, tran);
                     // Each element must carry "v" and "a" as in Add; an empty array leaves the
                     // question with no options.
                     for (int i = 0; i < array.Count; i++)

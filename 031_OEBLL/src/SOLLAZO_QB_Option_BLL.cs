@@ -268,11 +268,10 @@ namespace OE_BLL
         /// <summary>
         /// 删除指定id 下的所有选项
         /// </summary>
-        public void DeleteAllOption(Guid guid)
+        public void DeleteAllOption(Guid guid, SqlTransaction tran)
         {
-            // Removes every option under the given parent id. This call takes no transaction
-            // argument.
-            service.DeleteAllOption(guid);
+            // Removes every option under the given parent id, inside the caller's transaction.
+            service.DeleteAllOption(guid, tran);
         }
 
         /// <summary>

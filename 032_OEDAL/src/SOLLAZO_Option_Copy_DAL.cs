@@ -362,7 +362,7 @@ namespace OE_DAL
             // Returns every option of every question in the test, with the question's value on
             // each row; cqc_value repeats once per option, so summing it across rows counts a
             // question several times.
-            string strsql = " Select oc_id,oc_answer,cqc_value From SOLLAZO_Option_Copy\r\n" +
+            string strsql = " Select oc_id,oc_cpid,oc_answer,cqc_value From SOLLAZO_Option_Copy\r\n" +
                             "                            inner join SOLLAZO_ChoiceQuestion_Copy \r\n" +
                             "                            on SOLLAZO_Option_Copy.oc_cpid = SOLLAZO_ChoiceQuestion_Copy.cqc_id\r\n" +
                             "                            where cqc_tiid = @cqc_tiid ";

@@ -331,13 +331,13 @@ namespace OE_DAL
         /// <summary>
         /// 删除某题的所有选项
         /// </summary>
-        public void DeleteAllOption(Guid cpid)
+        public void DeleteAllOption(Guid cpid, SqlTransaction tran)
         {
             string sql = string.Format("Delete  From {0} where o_cpid=@o_cpid", TableName);
             SqlParameter[] parameters = {
 					new SqlParameter("@o_cpid", SqlDbType.UniqueIdentifier,16)			};
             parameters[0].Value = cpid;
-            SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, sql, parameters);
+            SQLServerHelper.ExecuteNonQuery(tran, CommandType.Text, sql, parameters);
         }
 
         /// <summary>

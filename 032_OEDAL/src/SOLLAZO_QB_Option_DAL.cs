@@ -371,16 +371,16 @@ namespace OE_DAL
         /// <summary>
         ///删除问题对应的所有选项
         /// </summary>
-        public void DeleteAllOption(Guid cpid)
+        public void DeleteAllOption(Guid cpid, SqlTransaction tran)
         {
 
-            // Deletes every option of the question in one statement, outside any transaction; the
-            // row count is discarded.
+            // Deletes every option of the question in one statement, inside the caller's
+            // transaction; the row count is discarded.
             string sqlExist = string.Format("Delete  From {0} where qo_cpid=@qo_cpid", TableName);
             SqlParameter[] parameters = {
 					new SqlParameter("@qo_cpid", SqlDbType.UniqueIdentifier,16)			};
             parameters[0].Value = cpid;
-            OE_DBUtility.SQLServerHelper.ExecuteNonQuery(OE_DBUtility.WebConnection.ConnectionString, CommandType.Text, sqlExist, parameters);
+            OE_DBUtility.SQLServerHelper.ExecuteNonQuery(tran, CommandType.Text, sqlExist, parameters);
 
 
         }

@@ -14,14 +14,6 @@ public class Session
     private static readonly DateTime SqlEpoch = new(1900, 1, 1);
     private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
-    /// <summary>
-    /// The session whose transaction holds SQLite's write lock. SQL Server locks rows, so there a
-    /// connection outside that transaction may still write other rows; here such a write runs
-    /// inside the open transaction instead of waiting for it.
-    /// </summary>
-    private static Session writer;
-    private static readonly object writerLock = new();
-
     private readonly object gate = new();
     private readonly TcpClient client;
     private readonly NetworkStream stream;
@@ -101,28 +93,6 @@ public class Session
             transaction?.Rollback();
             transaction = null;
         }
-        Release();
-    }
-
-    private void Release()
-    {
-        lock (writerLock)
-        {
-            if (writer == this)
-                writer = null;
-        }
-    }
-
-    /// <summary>
-    /// The session a statement runs in: this one, or the one holding the write lock when this one
-    /// has no transaction and the statement writes.
-    /// </summary>
-    private Session Target(string statement)
-    {
-        if (transaction != null || !System.Text.RegularExpressions.Regex.IsMatch(statement, @"^\s*(insert|update|delete)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-            return this;
-        lock (writerLock)
-            return writer ?? this;
     }
 
     // ---------------------------------------------------------------- packets
@@ -309,12 +279,11 @@ public class Session
         bool failed = false;
         foreach (string statement in SqlText.Split(sql))
         {
-            Session target = Target(statement);
             try
             {
-                lock (target.gate)
+                lock (gate)
                 {
-                    using SqliteCommand command = new(SqlText.Translate(statement), target.db, target.transaction);
+                    using SqliteCommand command = new(SqlText.Translate(statement), db, transaction);
                     foreach (SqliteParameter p in parameters)
                         command.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
                     using SqliteDataReader reader = command.ExecuteReader();
@@ -359,8 +328,6 @@ public class Session
                 Rollback();
                 lock (gate)
                     transaction = db.BeginTransaction(IsolationLevel.Serializable);
-                lock (writerLock)
-                    writer = this;
                 descriptor = BitConverter.GetBytes(++transactionId);
                 output.EnvChange(8, descriptor, Array.Empty<byte>());
                 break;
@@ -370,7 +337,6 @@ public class Session
                     transaction?.Commit();
                     transaction = null;
                 }
-                Release();
                 output.EnvChange(9, Array.Empty<byte>(), descriptor);
                 break;
             case 8:
