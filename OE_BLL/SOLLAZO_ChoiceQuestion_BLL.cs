@@ -371,7 +371,7 @@ namespace OE_BLL
         /// <returns></returns>
         public DataTable GetChoiceQuestion(Guid tpid)
         {
-            return service.GetChoiceQunestion(tpid);
+            return service.GetChoiceQuestion(tpid);
         }
 
         /// <summary>

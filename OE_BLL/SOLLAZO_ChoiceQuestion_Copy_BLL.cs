@@ -207,7 +207,7 @@ namespace OE_BLL
         /// </summary>
         public DataTable GetChoiceQuestion(Guid tpid)
         {
-            return service.GetChoiceQunestion(tpid);
+            return service.GetChoiceQuestion(tpid);
         }
         public float getSumValue(Guid tiid)
         {

@@ -364,16 +364,16 @@ namespace OE_BLL
         /// <summary>
         /// 随机选择题目
         /// </summary>
-        /// <param name="dqType">大类型</param>
+        /// <param name="qbType">大类型</param>
         /// <param name="type">小类型</param>
         /// <param name="number">数量</param>
         /// <param name="tpid">组ID</param>
         /// <returns></returns>
-        public bool Generation(string dqType,string type,int number,Guid tpid)
+        public bool Generation(string qbType,string type,int number,Guid tpid)
         {
             // The random draw runs before the transaction opens, so it is not part of it; an empty
             // result still commits and returns true.
-            List<SOLLAZO_QB_ChoiceQuestion_Model> cqlist = DataTableToList(service.Generation(dqType,type, number));
+            List<SOLLAZO_QB_ChoiceQuestion_Model> cqlist = DataTableToList(service.Generation(qbType,type, number));
             using (SqlConnection conn = new SqlConnection(WebConnection.ConnectionString))
             {
                 conn.Open();

@@ -77,14 +77,14 @@ namespace OE_BLL
                 conn.Open();
                 SqlTransaction tran = conn.BeginTransaction();
                 SOLLAZO_TestEmployee_BLL bll = new SOLLAZO_TestEmployee_BLL();
-                SOLLAZO_TestEmployee_Model SOLLAZO_TestEmployee_model = bll.GetModel(key);
+                SOLLAZO_TestEmployee_Model model = bll.GetModel(key);
                 //清空考试信息
-                SOLLAZO_TestEmployee_model.tr_sum = Convert.ToDecimal(0);
-                SOLLAZO_TestEmployee_model.tr_correct = 0;
-                SOLLAZO_TestEmployee_model.tr_error = 0;
-                SOLLAZO_TestEmployee_model.tr_score = Convert.ToDecimal(0);
-                SOLLAZO_TestEmployee_model.tr_isComplete = false;
-                bool ret = bll.Update(SOLLAZO_TestEmployee_model, tran);
+                model.tr_sum = 0;
+                model.tr_correct = 0;
+                model.tr_error = 0;
+                model.tr_score = 0;
+                model.tr_isComplete = false;
+                bool ret = bll.Update(model, tran);
                
                 if (ret)
                 {
@@ -133,14 +133,14 @@ namespace OE_BLL
                 {
 
                     Guid tr_id = new Guid(key);
-                    SOLLAZO_TestEmployee_Model SOLLAZO_TestEmployee_model = bll.GetModel(tr_id);
+                    SOLLAZO_TestEmployee_Model model = bll.GetModel(tr_id);
                     //清空考试信息
-                    SOLLAZO_TestEmployee_model.tr_sum = Convert.ToDecimal(0);
-                    SOLLAZO_TestEmployee_model.tr_correct = 0;
-                    SOLLAZO_TestEmployee_model.tr_error = 0;
-                    SOLLAZO_TestEmployee_model.tr_score = Convert.ToDecimal(0);
-                    SOLLAZO_TestEmployee_model.tr_isComplete = false;
-                    bool ret = bll.Update(SOLLAZO_TestEmployee_model, tran);
+                    model.tr_sum = 0;
+                    model.tr_correct = 0;
+                    model.tr_error = 0;
+                    model.tr_score = 0;
+                    model.tr_isComplete = false;
+                    bool ret = bll.Update(model, tran);
 
                     if (ret)
                     {
@@ -457,7 +457,7 @@ namespace OE_BLL
         /// </summary>
         /// <param name="empid">学员ID</param>
         /// <returns></returns>
-        public bool isCompelte(Guid empid)
+        public bool isComplete(Guid empid)
         {
             SOLLAZO_TestEmployee_Model empModel = GetModel(empid);
             return empModel.tr_isComplete;
@@ -472,7 +472,7 @@ namespace OE_BLL
 
         public int DeleteEmployeeList(string[] list)
         {
-            return this.service.DeleteList(list as string[]);
+            return this.service.DeleteList(list);
         }
     }
 }

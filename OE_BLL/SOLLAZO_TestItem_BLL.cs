@@ -77,21 +77,21 @@ namespace OE_BLL
                         // Options are looked up by the bank question's id (cq_id), but they are
                         // attached to the new copy's id below.
                         List<SOLLAZO_Option_Model> optionList = optionBLL.GetCopyOption(cqModel.cq_id);
-                        SOLLAZO_Option_Copy_Model copyOpitonModel = new SOLLAZO_Option_Copy_Model();
+                        SOLLAZO_Option_Copy_Model copyOptionModel = new SOLLAZO_Option_Copy_Model();
                         foreach (SOLLAZO_Option_Model optionModel in optionList)
                         {
-                            copyOpitonModel.oc_id = System.Guid.NewGuid();
-                            copyOpitonModel.oc_numnber = optionModel.o_numnber;
-                            copyOpitonModel.oc_option = optionModel.o_option;
-                            copyOpitonModel.oc_sort = optionModel.o_sort;
-                            copyOpitonModel.oc_answer = optionModel.o_answer;
+                            copyOptionModel.oc_id = System.Guid.NewGuid();
+                            copyOptionModel.oc_numnber = optionModel.o_numnber;
+                            copyOptionModel.oc_option = optionModel.o_option;
+                            copyOptionModel.oc_sort = optionModel.o_sort;
+                            copyOptionModel.oc_answer = optionModel.o_answer;
 
                             // This links the option to the copied question, not the bank one. It
                             // relies on copyCQModel.cqc_id still holding the id set for the
                             // current question.
-                            copyOpitonModel.oc_cpid = copyCQModel.cqc_id;
+                            copyOptionModel.oc_cpid = copyCQModel.cqc_id;
 
-                            b = copyOptionBLL.Add(copyOpitonModel, tran);
+                            b = copyOptionBLL.Add(copyOptionModel, tran);
                             if (!b)
                             {
                                 tran.Rollback();

@@ -234,7 +234,7 @@ namespace OE_BLL
         /// <summary>
         /// 创建默认的admin
         /// </summary>
-        public bool CreateDefualtAdmin(string UserName, string Password)
+        public bool CreateDefaultAdmin(string UserName, string Password)
         {
             return service.CreateDefaultAdmin(UserName, EncryptString.Encrypt(Password, EncryptString.passKey));
         }

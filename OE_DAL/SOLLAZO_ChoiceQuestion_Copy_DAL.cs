@@ -104,7 +104,7 @@ namespace OE_DAL
             // assign cqc_id themselves before calling Add if the column needs a value.
             parameters[0].Value = model.cqc_id == Guid.Empty ? Convert.DBNull : model.cqc_id;
             // Same rule for the owning question id: an unset cqc_tiid becomes NULL, and such a row
-            // is then never returned by GetChoiceQunestion or counted by getSumValue.
+            // is then never returned by GetChoiceQuestion or counted by getSumValue.
             parameters[1].Value = model.cqc_tiid == Guid.Empty ? Convert.DBNull : model.cqc_tiid;
             parameters[2].Value = model.cqc_type;
             parameters[3].Value = model.cqc_title;
@@ -357,9 +357,9 @@ namespace OE_DAL
             string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
             sqlParameter.Value = value;
 
-            DataRow dt = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
+            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
 
-            return dt;
+            return dr;
         }
 
         public int GetWhereCount(SqlParameter sqlParameter, Object value, OperType operType)
@@ -378,7 +378,7 @@ namespace OE_DAL
         /// </summary>
         /// <param name="tiid"></param>
         /// <returns></returns>
-        public DataTable GetChoiceQunestion(Guid tiid)
+        public DataTable GetChoiceQuestion(Guid tiid)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select cqc_id, cqc_tiid, cqc_type, cqc_title, cqc_number, cqc_sort, cqc_value   ");

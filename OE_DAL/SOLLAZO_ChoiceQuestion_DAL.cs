@@ -252,7 +252,7 @@ namespace OE_DAL
         /// <returns></returns>
         public int DeleteList(string[] keys)
         {
-            int rtrn = 0;
+            int result = 0;
             using (SqlConnection conn = new SqlConnection(WebConnection.ConnectionString))
             {
                 conn.Open();
@@ -262,7 +262,7 @@ namespace OE_DAL
                     foreach (string key in keys)
                     {
                         if (DeleteItem(new Guid(key), tran))
-                            rtrn++;
+                            result++;
                     }
                     tran.Commit();
                 }
@@ -278,7 +278,7 @@ namespace OE_DAL
                     throw ex;
                 }
             }
-            return rtrn;
+            return result;
         }
 
          /// <summary>
@@ -419,7 +419,7 @@ namespace OE_DAL
         ///  返回选择题本身信息
         /// </summary>
         /// <param name="tpid">选择题标题id</param>
-        public DataTable GetChoiceQunestion(Guid tpid)
+        public DataTable GetChoiceQuestion(Guid tpid)
         {
 
             // Questions come back in display order: first by cq_sort, then by cq_number when

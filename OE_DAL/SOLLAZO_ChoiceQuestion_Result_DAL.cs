@@ -106,15 +106,15 @@ namespace OE_DAL
         {
             // The paging helper needs both the order and its reverse, plus the where text and its
             // parameters, all built by the same query object.
-            DataTable ds = PageInfo(WebConnection.ConnectionString, query.ToFrom(), pageindex, pagesize, query.ToColumn(), query.ToOrder(), query.ToReverseOrder(), query.ToWhere(), query.ToParameter().ToArray(), out count);
+            DataTable dt = PageInfo(WebConnection.ConnectionString, query.ToFrom(), pageindex, pagesize, query.ToColumn(), query.ToOrder(), query.ToReverseOrder(), query.ToWhere(), query.ToParameter().ToArray(), out count);
 
-            if (ds.Rows.Count > 0)
+            if (dt.Rows.Count > 0)
             {
                 // The sort is applied only to the returned page; with no rows the view's sort is
                 // left unset.
-                ds.DefaultView.Sort = query.ToOrder();
+                dt.DefaultView.Sort = query.ToOrder();
             }
-            return ds;
+            return dt;
         }
         public DataTable QueryData(MyQuery query)
         {
@@ -168,10 +168,10 @@ namespace OE_DAL
 					new SqlParameter("@cqr_id", SqlDbType.UniqueIdentifier,16)			};
             parameters[0].Value = cqr_id;
 
-            DataRow ddr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
+            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
             // Only the four listed columns are selected; the row's contents when no key matches
             // depend on SQLServerHelper.DataRow.
-            return ddr; ;
+            return dr;
         }
 
         public int DeleteList(string[] keys)

@@ -217,8 +217,8 @@ namespace OE_DAL
             parameters[0].Value = g_id;
 
             // g_id is the key, so at most one row matches.
-            DataRow rows = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return rows;
+            DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
+            return row;
 
         }
 

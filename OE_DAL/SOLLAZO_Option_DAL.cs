@@ -295,8 +295,8 @@ namespace OE_DAL
         {
             string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
             sqlParameter.Value = value;
-            DataRow dt = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return dt;
+            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
+            return dr;
         }
 
         /// <summary>

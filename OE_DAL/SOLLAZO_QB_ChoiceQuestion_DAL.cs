@@ -408,11 +408,11 @@ namespace OE_DAL
         /// <summary>
         /// 生成试卷(教学部分)
         /// </summary>
-        /// <param name="dqType">地区</param>
+        /// <param name="qbType">章节</param>
         /// <param name="type">类型</param>
         /// <param name="number">数量</param>
         /// <returns></returns>
-        public DataTable Generation(string dqType, string type, int number)
+        public DataTable Generation(string qbType, string type, int number)
         {
             string cmdText = null;
             string strWhere = string.Empty;
@@ -421,14 +421,14 @@ namespace OE_DAL
             // was not set leaves its slot null.
             SqlParameter[] parameters = new SqlParameter[2];
 
-            if (dqType != string.Empty)//地区
+            if (qbType != string.Empty)//章节
             {
                 strWhere = "cq_tid=@cq_tid";
 
                 SqlParameter tid_Param = new SqlParameter("@cq_tid", SqlDbType.UniqueIdentifier, 16);
-                // When dqType is not empty it must be Guid text, or new Guid throws
+                // When qbType is not empty it must be Guid text, or new Guid throws
                 // FormatException before any query runs.
-                tid_Param.Value = new Guid(dqType);
+                tid_Param.Value = new Guid(qbType);
                 parameters[0] = tid_Param;
             }
             if (type != string.Empty)//类型
@@ -445,7 +445,7 @@ namespace OE_DAL
                 parameters[1] = type_Param;
             }
 
-            // The where keyword is added only when at least one filter was set. With both dqType
+            // The where keyword is added only when at least one filter was set. With both qbType
             // and type empty, questions are drawn from the whole table.
             strWhere = strWhere != string.Empty ? string.Format(" where {0}",strWhere) : string.Empty;
 

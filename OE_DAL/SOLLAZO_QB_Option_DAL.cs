@@ -226,8 +226,8 @@ namespace OE_DAL
 
             // Returns the single matching row from the helper; qo_id is the key, so at most one
             // row matches.
-            DataRow rows = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return rows;
+            DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
+            return row;
 
         }
 

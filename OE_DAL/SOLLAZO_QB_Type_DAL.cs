@@ -109,13 +109,13 @@ namespace OE_DAL
         }
         public DataTable PageingQuery(int pageindex, int pagesize, MyQuery query, out int count)
         {
-            DataTable ds = PageInfo(WebConnection.ConnectionString, query.ToFrom(), pageindex, pagesize, query.ToColumn(), query.ToOrder(), query.ToReverseOrder(), query.ToWhere(), query.ToParameter().ToArray(), out count);
+            DataTable dt = PageInfo(WebConnection.ConnectionString, query.ToFrom(), pageindex, pagesize, query.ToColumn(), query.ToOrder(), query.ToReverseOrder(), query.ToWhere(), query.ToParameter().ToArray(), out count);
 
-            if (ds.Rows.Count > 0)
+            if (dt.Rows.Count > 0)
             {
-                ds.DefaultView.Sort = query.ToOrder();
+                dt.DefaultView.Sort = query.ToOrder();
             }
-            return ds;
+            return dt;
         }
         public DataTable QueryData(MyQuery query)
         {
@@ -172,8 +172,8 @@ namespace OE_DAL
 					new SqlParameter("@t_id", SqlDbType.UniqueIdentifier,16)			};
             parameters[0].Value = t_id;
 
-            DataRow ddr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return ddr; ;
+            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
+            return dr;
         }
 
         public int DeleteList(string[] keys)

@@ -273,9 +273,9 @@ namespace OE_DAL
         public bool isExist (string column_Name,SqlParameter param , object value)
         {
         
-            string sqlExecuteScalar = string.Format("Select count(*) From {1} where {0}=@{0}",column_Name ,TableName);
+            string sql = string.Format("Select count(*) From {1} where {0}=@{0}",column_Name ,TableName);
             param.Value = value;
-            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sqlExecuteScalar ,param));
+            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql ,param));
             if (count>0)
             {
                return true;
@@ -291,16 +291,16 @@ namespace OE_DAL
             // The column comes from the parameter's SourceColumn, so the parameter must be one of
             // the factories above or carry a matching SourceColumn; operType is not used, and the
             // comparison is always equality.
-            string sqlExecuteDataTable = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
+            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
             sqlParameter.Value = value;
-            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlExecuteDataTable, sqlParameter);
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string sqlExecuteDataTable = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
+            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
             sqlParameter.Value = value;
-            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlExecuteDataTable, sqlParameter);
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
         
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)

@@ -1,5 +1,3 @@
-using System.Net.Mail;
-
 namespace OE_DBUtility
 {
     public class MyColumn

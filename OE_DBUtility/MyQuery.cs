@@ -13,11 +13,11 @@ namespace OE_DBUtility
         private List<MyColumn> columnList = null;
         private List<MyOrder> orderList = null;
         private List<MyParameter> parameterList = null;
-        private MyFrom form = null;
+        private MyFrom from = null;
 
         private int top = -1;
 
-        public MyQuery(MyColumn column, MyFrom form, MyOrder order)
+        public MyQuery(MyColumn column, MyFrom from, MyOrder order)
         {
             columnList = new List<MyColumn>();
             orderList = new List<MyOrder>();
@@ -25,19 +25,19 @@ namespace OE_DBUtility
 
             columnList.Add(column);
             orderList.Add(order);
-            this.form = form;
+            this.from = from;
         }
 
-        public MyQuery(MyFrom form)
+        public MyQuery(MyFrom from)
         {
             columnList = new List<MyColumn>();
             orderList = new List<MyOrder>();
             parameterList = new List<MyParameter>();
 
-            this.form = form;
+            this.from = from;
         }
 
-        public MyQuery(List<MyColumn> column, List<MyOrder> order, List<MyParameter> parameter, MyFrom form)
+        public MyQuery(List<MyColumn> column, List<MyOrder> order, List<MyParameter> parameter, MyFrom from)
         {
             columnList = new List<MyColumn>();
             orderList = new List<MyOrder>();
@@ -49,7 +49,7 @@ namespace OE_DBUtility
                 orderList.AddRange(order);
             if (parameter != null)
                 parameterList.AddRange(parameter);
-            this.form = form;
+            this.from = from;
         }
 
         public MyQuery AddParam(string paramName, string value, SqlDbType type, int size, string sourceColumn, OperType operType)
@@ -112,7 +112,7 @@ namespace OE_DBUtility
             columnList.Clear();
         }
 
-        public void ClearALLOrder()
+        public void ClearAllOrder()
         {
             orderList.Clear();
         }
@@ -137,7 +137,7 @@ namespace OE_DBUtility
 
         public string ToFrom()
         {
-            return form.toFrom();
+            return from.toFrom();
         }
 
         public string ToOrder()
@@ -207,7 +207,7 @@ namespace OE_DBUtility
                     sb.Append(",");
             }
             sb.Append(" FROM ");
-            sb.Append(form.toFrom());
+            sb.Append(from.toFrom());
             for (int i = 0; i < parameterList.Count; i++)
             {
                 if (i == 0)

@@ -11,14 +11,14 @@ namespace OE_DBUtility
         {
             get
             {
-                string connonString = ConfigurationManager.AppSettings["OE_ConnectionString"];
+                string connectionString = ConfigurationManager.AppSettings["OE_ConnectionString"];
                 string encry = ConfigurationManager.AppSettings["OE_ConStringEncrypt"];
                 if (encry == "true")
                 {
                     string encryptPassword = ConfigurationManager.AppSettings["OE_Password"];
-                    connonString = string.Format(connonString, OE_Common.EncryptString.Decrypt(encryptPassword));
+                    connectionString = string.Format(connectionString, OE_Common.EncryptString.Decrypt(encryptPassword));
                 }
-                return connonString;
+                return connectionString;
             }
         }
 
@@ -27,14 +27,14 @@ namespace OE_DBUtility
         /// </summary>
         public static string GetConnectionString(string configName)
         {
-            string conninString = ConfigurationManager.AppSettings[configName];
+            string connectionString = ConfigurationManager.AppSettings[configName];
             string encry = ConfigurationManager.AppSettings["OE_ConStringEncrypt"];
             if (encry == "true")
             {
                 string encryptPassword = ConfigurationManager.AppSettings["OE_Password"];
-                conninString = string.Format(conninString, OE_Common.EncryptString.Decrypt(encryptPassword));
+                connectionString = string.Format(connectionString, OE_Common.EncryptString.Decrypt(encryptPassword));
             }
-            return conninString;
+            return connectionString;
         }
     }
 }
