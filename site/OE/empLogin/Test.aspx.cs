@@ -85,7 +85,7 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
             int correctnum = 0;
             int errornum = 0;
             float sum = 0;
-            float correcsum = 0;
+            float correctSum = 0;
             // Each question of the test is judged once, over all of its own options; an option
             // that the answer leaves out counts as not chosen.
             List<string> judged = new List<string>();
@@ -108,9 +108,9 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
                             answer = System.Convert.ToBoolean(jobo["a"].ToString().ToLower());
                     }
 
-                    bool corans = System.Convert.ToBoolean(row[j]["oc_answer"].ToString());
+                    bool correctAnswer = System.Convert.ToBoolean(row[j]["oc_answer"].ToString());
 
-                    if (corans != answer)
+                    if (correctAnswer != answer)
                     {
                         isRight = false;
                         break;
@@ -119,7 +119,7 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
                 if (isRight)
                 {
                     correctnum++;
-                    correcsum += float.Parse(row[0]["cqc_value"].ToString());
+                    correctSum += float.Parse(row[0]["cqc_value"].ToString());
                 }
                 else
                 {
@@ -143,7 +143,7 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
             testEmp_Model.tr_sum = System.Convert.ToDecimal(sum);
             testEmp_Model.tr_correct = correctnum;
             testEmp_Model.tr_error = errornum;
-            testEmp_Model.tr_score = System.Convert.ToDecimal(correcsum);
+            testEmp_Model.tr_score = System.Convert.ToDecimal(correctSum);
             testEmp_Model.tr_isComplete = true;
 
             bool isUpdate = testEmp_Bll.Update(testEmp_Model);

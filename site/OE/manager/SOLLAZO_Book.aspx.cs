@@ -44,8 +44,6 @@ public partial class OE_manager_SOLLAZO_Book : System.Web.UI.Page
         query.AddOrder(SOLLAZO_Team_DAL.tm_sort);
         query.AddOrder(SOLLAZO_Team_DAL.tm_index);
 
-        new SOLLAZO_Team_BLL();
-
         DataTable dt = new SOLLAZO_Team_BLL().Query(query);
         StringBuilder sb = new StringBuilder();
 

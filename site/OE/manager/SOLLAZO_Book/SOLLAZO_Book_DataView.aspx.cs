@@ -31,7 +31,6 @@ public partial class OE_manager_SOLLAZO_Book_SOLLAZO_Book_DataView : System.Web.
             int page = int.Parse(Request["page"].ToString());
             JsonObject body = new JsonObject();
             int total = 0;
-            new SOLLAZO_Book_BLL();
             MyFrom from = new MyFrom(SOLLAZO_Book_DAL.TableName);
             // Inner joins drop any book whose team, or whose team's grade, has no matching row.
             from.InnerJoin(SOLLAZO_Book_DAL.TableName,SOLLAZO_Team_DAL.TableName, SOLLAZO_Book_DAL.b_tid, SOLLAZO_Team_DAL.tm_id);
@@ -51,7 +50,7 @@ public partial class OE_manager_SOLLAZO_Book_SOLLAZO_Book_DataView : System.Web.
                 string sort = Request["sort"].ToString();
                 // Only "desc", in any letter case, gives a descending sort; any other value sorts
                 // ascending.
-                bool order = Request["order"].ToString().ToLower() == "desc" ? true : false;
+                bool order = Request["order"].ToString().ToLower() == "desc";
                 // The client sort name is placed into the ORDER BY only if it looks like an
                 // identifier, optionally dotted as table.column; anything else is ignored and the
                 // default order alone applies.

@@ -57,14 +57,13 @@ public class OE_manager_SOLLAZO_Book_SOLLAZO_Book_Edit : System.Web.UI.Page {
                 // The key is kept in ViewState so the submit postback updates the same row.
                 this.ViewState["key"] = Request["id"].ToString();
 
-                OE_BLL.SOLLAZO_Book_BLL jojo = new OE_BLL.SOLLAZO_Book_BLL();
-                OE_Model.SOLLAZO_Book_Model model = jojo.GetModel(new Guid(this.ViewState["key"].ToString()));
+                OE_BLL.SOLLAZO_Book_BLL bookBll = new OE_BLL.SOLLAZO_Book_BLL();
+                OE_Model.SOLLAZO_Book_Model model = bookBll.GetModel(new Guid(this.ViewState["key"].ToString()));
 
-                // Setting Text selects the item with that value; a null class maps to the
-                // placeholder.
-                ddlb_tid.Text = model.b_tid == null ? string.Empty : model.b_tid.ToString();
-                txtb_name.Text = model.b_name == null ? string.Empty : model.b_name.ToString();
-                txtb_sort.Text = model.b_sort == null ? string.Empty : model.b_sort.ToString();
+                // Setting Text selects the item with that value.
+                ddlb_tid.Text = model.b_tid.ToString();
+                txtb_name.Text = model.b_name == null ? string.Empty : model.b_name;
+                txtb_sort.Text = model.b_sort.ToString();
             } else {
                 Response.Write("无效参数！");
                 Response.End();
@@ -94,19 +93,17 @@ public class OE_manager_SOLLAZO_Book_SOLLAZO_Book_Edit : System.Web.UI.Page {
             return;
         }
         string name = OE_Common.PageValidate.InputText(txtb_name.Text, 50);
-        // Parsing cannot fail here, because TryParse above already accepted the same text.
-        int tsort = int.Parse(txtb_sort.Text);
         DateTime udate = System.DateTime.Now;
 
-        OE_BLL.SOLLAZO_Book_BLL jojo = new OE_BLL.SOLLAZO_Book_BLL();
+        OE_BLL.SOLLAZO_Book_BLL bookBll = new OE_BLL.SOLLAZO_Book_BLL();
         // The stored row is reloaded so fields not on this form keep their saved values.
-        OE_Model.SOLLAZO_Book_Model model = jojo.GetModel(new Guid(this.ViewState["key"].ToString()));
+        OE_Model.SOLLAZO_Book_Model model = bookBll.GetModel(new Guid(this.ViewState["key"].ToString()));
 
         model.b_tid = new Guid(tid);
         model.b_name = name;
-        model.b_sort = tsort;
-        model.b_udate = Convert.ToDateTime(udate);
-        bool result = jojo.Update(model);
+        model.b_sort = sort;
+        model.b_udate = udate;
+        bool result = bookBll.Update(model);
 
         if (result) {
             // Closes this popup and reloads the window that opened it.

@@ -40,7 +40,7 @@ public partial class OE_manager_SOLLAZO_Grade_SOLLAZO_Grade_DataView : System.We
             if (Request["sort"] != null && Request["order"] != null && Request["sort"].ToString() != string.Empty)
             {
                 string column = Request["sort"].ToString();
-                bool order_desc = Request["order"].ToString().ToLower() == "desc" ? true : false;
+                bool order_desc = Request["order"].ToString().ToLower() == "desc";
                 // The sort column is checked against this list because it goes into the query as a
                 // column name, not a parameter.
                 string[] sortColumns = { MyTable.g_id, MyTable.g_name, MyTable.g_index, MyTable.g_sort, MyTable.g_cdate, MyTable.g_udate };

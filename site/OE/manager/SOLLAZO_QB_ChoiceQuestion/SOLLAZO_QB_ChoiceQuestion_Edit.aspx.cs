@@ -57,7 +57,7 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         SOLLAZO_QB_ChoiceQuestion_BLL _qb_ChoiceQuestionBLL = new SOLLAZO_QB_ChoiceQuestion_BLL();
         SOLLAZO_QB_ChoiceQuestion_Model _qb_ChoiceQuestionModel = _qb_ChoiceQuestionBLL.GetModel(new Guid(ViewState["key"].ToString()));
         ddlType.Text = _qb_ChoiceQuestionModel.cq_type.ToString();
-        txtcq_title.Text = _qb_ChoiceQuestionModel.cq_title.ToString();
+        txtcq_title.Text = _qb_ChoiceQuestionModel.cq_title;
         txtcq_sort.Text = _qb_ChoiceQuestionModel.cq_sort.ToString();
 
         Guid _bookId = Guid.Empty;
@@ -130,14 +130,14 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         //题目内容
         string _title = txtcq_title.Text;            
          //记录选项
-        string _opstion = hfoption.Value;
+        string _option = hfoption.Value;
         int _sort = -1;
         if (!int.TryParse(this.txtcq_sort.Text.Trim(), out _sort))
             _sort = -1;
 
         // hfoption is read as a JSON array of objects, each carrying "v" and "a" members; the
         // whole array is passed to Update.
-        Jayrock.Json.JsonReader reader = new JsonTextReader(new StringReader(_opstion));
+        Jayrock.Json.JsonReader reader = new JsonTextReader(new StringReader(_option));
         Jayrock.Json.JsonArray ja = new JsonArray();
         ja.Import(reader);
         for (int i = 0; i < ja.Count; i++)
@@ -151,7 +151,7 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         //获取选择题题目模型
         SOLLAZO_QB_ChoiceQuestion_Model _qb_cqModel = _qb_cqBLL.GetModel(new Guid(ViewState["key"].ToString()));
         _qb_cqModel.cq_tid = _tid;
-        _qb_cqModel.cq_type = Convert.ToInt32(_type);
+        _qb_cqModel.cq_type = _type;
         _qb_cqModel.cq_title = _title;
         if (_sort != -1)
             _qb_cqModel.cq_sort = _sort;
@@ -170,16 +170,16 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
     public string bindGrade(Guid grade)
     {
         StringBuilder sb = new StringBuilder();
-        SOLLAZO_Grade_BLL _SOLLAZO_Res_Comment_BLL = new SOLLAZO_Grade_BLL();
-        DataTable _dt = _SOLLAZO_Res_Comment_BLL.GetOption();
+        SOLLAZO_Grade_BLL _gradeBLL = new SOLLAZO_Grade_BLL();
+        DataTable _dt = _gradeBLL.GetOption();
         FillSBDWList(_dt, sb, grade.ToString());
         return sb.ToString();
     }
     public string bindTerm(Guid key, out Guid parent)
     {
         StringBuilder sb = new StringBuilder();
-        SOLLAZO_Team_BLL _SOLLAZO_Res_Comment_BLL = new SOLLAZO_Team_BLL();
-        DataTable _dt = _SOLLAZO_Res_Comment_BLL.GetSiblingsOption(key);
+        SOLLAZO_Team_BLL _teamBLL = new SOLLAZO_Team_BLL();
+        DataTable _dt = _teamBLL.GetSiblingsOption(key);
         parent = Guid.Empty;
         if (_dt.Rows.Count > 0)
         {
@@ -192,8 +192,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
     public string bindBook(Guid key, out Guid parent)
     {
         StringBuilder sb = new StringBuilder();
-        SOLLAZO_Book_BLL _SOLLAZO_Res_Comment_BLL = new SOLLAZO_Book_BLL();
-        DataTable _dt = _SOLLAZO_Res_Comment_BLL.GetSiblingsOption(key);
+        SOLLAZO_Book_BLL _bookBLL = new SOLLAZO_Book_BLL();
+        DataTable _dt = _bookBLL.GetSiblingsOption(key);
          parent = Guid.Empty;
         if (_dt.Rows.Count > 0)
         {
@@ -211,8 +211,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
     private string bindChapter(Guid key,out Guid bookKey)
     {
         StringBuilder sb = new StringBuilder();
-        SOLLAZO_QB_Type_BLL _SOLLAZO_Res_Comment_BLL = new SOLLAZO_QB_Type_BLL();
-        DataTable _dt = _SOLLAZO_Res_Comment_BLL.GetSiblingsOption(key);
+        SOLLAZO_QB_Type_BLL _qb_TypeBLL = new SOLLAZO_QB_Type_BLL();
+        DataTable _dt = _qb_TypeBLL.GetSiblingsOption(key);
         bookKey = Guid.Empty;
         if (_dt.Rows.Count > 0)
         {
@@ -228,7 +228,7 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         {
             // Column 0 is the option value and column 1 its text; the row whose value matches key
             // is marked selected.
-            if (v_dr[0].ToString() == key.ToString())
+            if (v_dr[0].ToString() == key)
             {
                 sb.AppendLine(string.Format("<option value='{0}' selected='selected' >{1}</option>", v_dr[0], v_dr[1].ToString()));
             }

@@ -73,9 +73,8 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
 
         // Convert.ToInt32 and the Guid constructor throw on malformed input, so only blank option
         // and chapter values get a JSON error reply.
-        int t = Convert.ToInt32(type);
-        Guid c = new Guid(chapter);
-        string s = title;
+        int questionType = Convert.ToInt32(type);
+        Guid chapterId = new Guid(chapter);
 
         
         JsonArray jsonArr = new JsonArray();
@@ -97,9 +96,9 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
         OE_BLL.SOLLAZO_QB_ChoiceQuestion_BLL bll = new OE_BLL.SOLLAZO_QB_ChoiceQuestion_BLL();
 
         model.cq_id = Guid.NewGuid();
-        model.cq_tid = c;
-        model.cq_type = t;
-        model.cq_title = s;
+        model.cq_tid = chapterId;
+        model.cq_type = questionType;
+        model.cq_title = title;
         model.cq_number = 0;
         model.cq_value = 0;
         model.cq_sort = sort;

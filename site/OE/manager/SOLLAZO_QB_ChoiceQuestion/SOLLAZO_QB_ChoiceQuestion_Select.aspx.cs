@@ -31,11 +31,11 @@ public partial class OE_manager_SOLLAZO_QB_ChoiceQuestion_SOLLAZO_QB_ChoiceQuest
     
     //方法
     public string bindType()
-    {MyQuery MyQueryClass = new MyQuery(new MyFrom(SOLLAZO_QB_Type_DAL.TableName));
-    MyQueryClass.AddColumn(SOLLAZO_QB_Type_DAL.t_id);
-    MyQueryClass.AddColumn(SOLLAZO_QB_Type_DAL.t_name);
+    {MyQuery query = new MyQuery(new MyFrom(SOLLAZO_QB_Type_DAL.TableName));
+    query.AddColumn(SOLLAZO_QB_Type_DAL.t_id);
+    query.AddColumn(SOLLAZO_QB_Type_DAL.t_name);
     SOLLAZO_QB_Type_BLL TypeBll = new SOLLAZO_QB_Type_BLL();
-    DataTable dt_Type = TypeBll.Query(MyQueryClass);
+    DataTable dt_Type = TypeBll.Query(query);
     StringBuilder typesb = new StringBuilder();
     // Builds the category list from the id and name columns selected above.
     StaticOper.FillSBDWList(dt_Type, typesb, true);

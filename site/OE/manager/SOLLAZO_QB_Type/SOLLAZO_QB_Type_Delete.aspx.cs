@@ -62,15 +62,15 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Delete : System.
             {
                 try
                 {
-                    string[] pKesList = pKeys.Split(','); // 分割参数
-                    foreach (string key in pKesList)
+                    string[] keyList = pKeys.Split(','); // 分割参数
+                    foreach (string key in keyList)
                     {
                         if (key.Trim().Length > 0)
                         {
                             new Guid(key); // 每一项须为有效的主键
                         }
                     }
-                    int count = bll.DeleteList(pKesList); // 调用批量删除方法
+                    int count = bll.DeleteList(keyList); // 调用批量删除方法
                     jsonInfo.Accumulate("state", 1);
                     jsonInfo.Accumulate("data", count);
                 }

@@ -34,12 +34,12 @@ public class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Edit : System.Web.UI.Pag
             {
                 ViewState["key"]=Request["id"].ToString();
 
-				OE_BLL.SOLLAZO_QB_Type_BLL SOLLAZO_QB_Type_SOLLAZO_QB_Type=new OE_BLL.SOLLAZO_QB_Type_BLL();
+				OE_BLL.SOLLAZO_QB_Type_BLL bll=new OE_BLL.SOLLAZO_QB_Type_BLL();
                 // A non-Guid "id" makes the Guid constructor throw here; only a missing "id" gets
                 // the message below.
-                OE_Model.SOLLAZO_QB_Type_Model SOLLAZO_QB_Type_SOLLAZO_QB_Type_M = SOLLAZO_QB_Type_SOLLAZO_QB_Type.GetModel(new Guid(ViewState["key"].ToString()));
-                txtt_name.Text = SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_name != null ? SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_name.ToString() : string.Empty;
-                txtt_note.Text = SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_note != null ? SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_note.ToString() : string.Empty;
+                OE_Model.SOLLAZO_QB_Type_Model model = bll.GetModel(new Guid(ViewState["key"].ToString()));
+                txtt_name.Text = model.t_name != null ? model.t_name : string.Empty;
+                txtt_note.Text = model.t_note != null ? model.t_note : string.Empty;
             
             }
             else
@@ -68,12 +68,12 @@ public class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Edit : System.Web.UI.Pag
     // them: 50 and 100.
     string _txtt_name = PageValidate.InputText(txtt_name.Text, 50);
     string _t_note = PageValidate.InputText(txtt_note.Text, 100);		
-	OE_BLL.SOLLAZO_QB_Type_BLL SOLLAZO_QB_Type_SOLLAZO_QB_Type=new OE_BLL.SOLLAZO_QB_Type_BLL();
+	OE_BLL.SOLLAZO_QB_Type_BLL bll=new OE_BLL.SOLLAZO_QB_Type_BLL();
 	// The record is loaded again rather than kept from the first load.
-	OE_Model.SOLLAZO_QB_Type_Model SOLLAZO_QB_Type_SOLLAZO_QB_Type_M=SOLLAZO_QB_Type_SOLLAZO_QB_Type.GetModel(new Guid(ViewState["key"].ToString()));
-	SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_name =_txtt_name;
-	SOLLAZO_QB_Type_SOLLAZO_QB_Type_M.t_note =_t_note;
-	bool Flag=SOLLAZO_QB_Type_SOLLAZO_QB_Type.Update(SOLLAZO_QB_Type_SOLLAZO_QB_Type_M);
+	OE_Model.SOLLAZO_QB_Type_Model model=bll.GetModel(new Guid(ViewState["key"].ToString()));
+	model.t_name =_txtt_name;
+	model.t_note =_t_note;
+	bool Flag=bll.Update(model);
     if(Flag)
     {
      // Closing and refreshing the opener happens only after a successful update; on failure the

@@ -27,14 +27,14 @@ public partial class OE_manager_SOLLAZO_QB_Type_SOLLAZO_QB_Type_Insert : System.
                 string t_name = OE_Common.PageValidate.InputText(Request["t_name"].ToString(), 50);
                 string t_note = OE_Common.PageValidate.InputText(Request["t_note"].ToString(), 100);
 
-                OE_BLL.SOLLAZO_QB_Type_BLL SOLLAZO_QB_Type_BLL = new OE_BLL.SOLLAZO_QB_Type_BLL();
-                OE_Model.SOLLAZO_QB_Type_Model SOLLAZO_QB_Type_Model = new OE_Model.SOLLAZO_QB_Type_Model();
-                SOLLAZO_QB_Type_Model.t_id = Guid.NewGuid();
-                SOLLAZO_QB_Type_Model.t_bid = book_id;
-                SOLLAZO_QB_Type_Model.t_name = t_name;
-                SOLLAZO_QB_Type_Model.t_note = t_note;
+                OE_BLL.SOLLAZO_QB_Type_BLL bll = new OE_BLL.SOLLAZO_QB_Type_BLL();
+                OE_Model.SOLLAZO_QB_Type_Model model = new OE_Model.SOLLAZO_QB_Type_Model();
+                model.t_id = Guid.NewGuid();
+                model.t_bid = book_id;
+                model.t_name = t_name;
+                model.t_note = t_note;
 
-                bool addState = SOLLAZO_QB_Type_BLL.Add(SOLLAZO_QB_Type_Model);
+                bool addState = bll.Add(model);
 
 
                 // Replies {"state":1} when Add reports success, {"state":0} otherwise.

@@ -83,7 +83,7 @@ if (Request["rows"] != null && Request["page"] != null)
             {
     	        string _sortname = Request["sort"].ToString();
     	        // Any order value other than "desc" in any letter case sorts ascending.
-    	        bool desc = Request["order"].ToString().ToLower() == "desc" ? true : false;
+    	        bool desc = Request["order"].ToString().ToLower() == "desc";
     	        // Only names in SortColumns reach AddOrder; any other sort value is ignored rather
     	        // than rejected, leaving just the index order.
     	        if (Array.IndexOf(SortColumns, _sortname) >= 0)

@@ -1,134 +1,70 @@
 using System;
-
 using System.Data;
-
-
-
 using System.Web;
-
 using System.Web.Security;
-
 using System.Web.UI;
-
 using System.Web.UI.WebControls;
-
 using System.Web.UI.WebControls.WebParts;
-
 using System.Web.UI.HtmlControls;
-
 using OE_DAL;
-
 using OE_DBUtility;
-
 using OE_BLL;
-
 using Jayrock.Json;
 
-
-
 public partial class OE_manager_SOLLAZO_TestUser_SOLLAZO_TestUser_DataView : System.Web.UI.Page
-
 {
-
     protected void Page_Load(object sender, EventArgs e)
-
     {
         SOLLAZO_User_BLL.AdminNotLoginBack();
-
         //获取表格数据
         if (Request["rows"] != null && Request["page"] != null)
         {
             int pageSize = int.Parse(Request["rows"].ToString());
-
             int pageIndex = int.Parse(Request["page"].ToString());
 
-
-
             JsonObject jo = new JsonObject();
-
             int recordCount = 0;
 
-
-
-            SOLLAZO_TestUser_BLL sollazo_TestUser_BLL = new SOLLAZO_TestUser_BLL();
+            SOLLAZO_TestUser_BLL bll = new SOLLAZO_TestUser_BLL();
             MyQuery query = new MyQuery(new MyFrom(SOLLAZO_TestUser_DAL.TableName));
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_id);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_name);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_index);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_pass);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_user);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_cdate);
-
             query.AddColumn(SOLLAZO_TestUser_DAL.tu_udate);
 
-            
-
             query.AddOrder(SOLLAZO_TestUser_DAL.tu_index);
-
             query.AddOrder(SOLLAZO_TestUser_DAL.tu_id);
-
             //加上查询的条件
-
             BuildQuery(query);
 
-            
-
-            DataTable dtMisInfo = sollazo_TestUser_BLL.PageingQuery(pageIndex, pageSize, query, out recordCount);
-
-
+            DataTable dt = bll.PageingQuery(pageIndex, pageSize, query, out recordCount);
 
             jo.Accumulate("total", recordCount);
 
-
-
             JsonArray ja = new JsonArray();
 
-
-
-            for (int i = dtMisInfo.Rows.Count - 1; i >= 0; i--)
-
+            for (int i = dt.Rows.Count - 1; i >= 0; i--)
             {
+                DataRow dr = dt.Rows[i];
 
-                DataRow dr = dtMisInfo.Rows[i];
-
-
-
-                JsonObject index = new JsonObject();
-                
-                index.Accumulate("id", dr[SOLLAZO_TestUser_DAL.tu_id].ToString());
-
-                index.Accumulate("tu_name", dr[SOLLAZO_TestUser_DAL.tu_name].ToString());
-
-                index.Accumulate("tu_index", dr[SOLLAZO_TestUser_DAL.tu_index].ToString());
-
-                index.Accumulate("tu_pass", dr[SOLLAZO_TestUser_DAL.tu_pass].ToString());
-
-                index.Accumulate("tu_user", dr[SOLLAZO_TestUser_DAL.tu_user].ToString());
-
-                index.Accumulate("tu_cdate", dr[SOLLAZO_TestUser_DAL.tu_cdate].ToString());
-
-                index.Accumulate("tu_udate", dr[SOLLAZO_TestUser_DAL.tu_udate].ToString());
-
-                ja.Add(index);
-
+                JsonObject item = new JsonObject();
+                item.Accumulate("id", dr[SOLLAZO_TestUser_DAL.tu_id].ToString());
+                item.Accumulate("tu_name", dr[SOLLAZO_TestUser_DAL.tu_name].ToString());
+                item.Accumulate("tu_index", dr[SOLLAZO_TestUser_DAL.tu_index].ToString());
+                item.Accumulate("tu_pass", dr[SOLLAZO_TestUser_DAL.tu_pass].ToString());
+                item.Accumulate("tu_user", dr[SOLLAZO_TestUser_DAL.tu_user].ToString());
+                item.Accumulate("tu_cdate", dr[SOLLAZO_TestUser_DAL.tu_cdate].ToString());
+                item.Accumulate("tu_udate", dr[SOLLAZO_TestUser_DAL.tu_udate].ToString());
+                ja.Add(item);
             }
-
             jo.Accumulate("rows", ja);
-
             Response.Write(jo);
-
             Response.End();
-
         }
     }
-
-
 
     public void BuildQuery(MyQuery query)
     {
