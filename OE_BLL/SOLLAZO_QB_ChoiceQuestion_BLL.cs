@@ -47,13 +47,13 @@ namespace OE_BLL
                         string option = jobj["v"].ToString();
                         // Text other than "True" or "False" (any case) throws FormatException
                         // here, and the transaction is not rolled back.
-                        bool isAn = Convert.ToBoolean(jobj["a"].ToString());
+                        bool isAnswer = Convert.ToBoolean(jobj["a"].ToString());
                         SOLLAZO_QB_Option_Model model = new SOLLAZO_QB_Option_Model();
                         // Each option gets a fresh id, so the same text sent twice becomes two
                         // separate options.
                         model.qo_id = Guid.NewGuid();
                         model.qo_cpid = cqModel.cq_id;
-                        model.qo_answer = isAn;
+                        model.qo_answer = isAnswer;
                         model.qo_option = option;
                         // Every option gets the same sort value of 100, so their order is not set
                         // by this field.
@@ -113,11 +113,11 @@ namespace OE_BLL
                     {
                         JsonObject jobj = array[i] as JsonObject;
                         string option = jobj["v"].ToString();
-                        bool isAn = Convert.ToBoolean(jobj["a"].ToString());
+                        bool isAnswer = Convert.ToBoolean(jobj["a"].ToString());
                         SOLLAZO_QB_Option_Model model = new SOLLAZO_QB_Option_Model();
                         model.qo_id = Guid.NewGuid();
                         model.qo_cpid = cqModel.cq_id;
-                        model.qo_answer = isAn;
+                        model.qo_answer = isAnswer;
                         model.qo_option = option;
                         // All replacement options get sort value 100, as in Add.
                         model.qo_sort = 100;

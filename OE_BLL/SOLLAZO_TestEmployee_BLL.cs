@@ -379,7 +379,7 @@ namespace OE_BLL
 
 
 
-        public static void EmployeeExist()
+        public static void EmployeeExit()
         {
             System.Web.HttpContext.Current.Response.Cookies[employee].Value = "";
             System.Web.HttpContext.Current.Response.Cookies[employee].Expires = DateTime.Now.AddDays(-1);

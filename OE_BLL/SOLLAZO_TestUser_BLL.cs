@@ -217,8 +217,8 @@ namespace OE_BLL
         //检查用户会话是否存在
         public static bool isAdminLogin()
         {
-            string userName = CookieEncrypt.GetEncryptedCookieValue(Admin);
-            if (userName == null || userName == "")
+            string userId = CookieEncrypt.GetEncryptedCookieValue(Admin);
+            if (userId == null || userId == "")
             {
                 return false;
             }
@@ -250,7 +250,7 @@ namespace OE_BLL
 
 
         //清除用户会话并跳转到登录页面
-        public static void AdminExist()
+        public static void AdminExit()
         {
             System.Web.HttpContext.Current.Response.Cookies[Admin].Value = "";
             System.Web.HttpContext.Current.Response.Cookies[Admin].Expires = DateTime.Now.AddDays(-1);

@@ -223,7 +223,7 @@ namespace OE_BLL
         /// <summary>
         /// 退出登录，转到登录页面
         /// </summary>
-        public static void AdminExist()
+        public static void AdminExit()
         {
             HttpContext.Current.Response.Cookies[SOLLAZO_User_BLL.Admin].Value = "";
             HttpContext.Current.Response.Cookies[SOLLAZO_User_BLL.Admin].Expires = DateTime.Now.AddDays(-1);

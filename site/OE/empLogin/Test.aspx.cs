@@ -149,7 +149,7 @@ public partial class OE_empLogin_Test : System.Web.UI.Page
             bool isUpdate = testEmp_Bll.Update(testEmp_Model);
             if (isUpdate)
             {
-                SOLLAZO_TestEmployee_BLL.EmployeeExist();
+                SOLLAZO_TestEmployee_BLL.EmployeeExit();
                 MessageBox.ShowAndRedirect(this.Page, "您已成功交卷！", "login.aspx");
             }
            

@@ -12,7 +12,7 @@ public partial class OE_manager_index_Exit : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         // The whole logout is done by this call.
-        SOLLAZO_User_BLL.AdminExist();
+        SOLLAZO_User_BLL.AdminExit();
     }
 
 }
